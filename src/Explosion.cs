@@ -34,7 +34,7 @@ class Explosion
 		{
 			try
 			{
-				explosion_img = new System.Drawing.Bitmap(@"gfx\common\explosion.png");
+				explosion_img = new System.Drawing.Bitmap(@"gfx/common/explosion.png");
 			}
 			catch (Exception e)
 			{
@@ -42,7 +42,7 @@ class Explosion
 				Console.WriteLine(e);
 			}
 			
-			sfx_explosion = new SoundPlayer(@"snd\explosion.wav");
+			sfx_explosion = new SoundPlayer(@"snd/explosion.wav");
 			
 			gfxloaded = true;
 		}

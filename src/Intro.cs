@@ -59,8 +59,8 @@ class Intro
 	// scrolling offset of the ground
 	int ofx;
 	
-	SoundPlayer sfx_explosion = new SoundPlayer("snd\\explosion.wav");
-	SoundPlayer sfx_beep = new SoundPlayer("snd\\beep.wav");
+	SoundPlayer sfx_explosion = new SoundPlayer("snd/explosion.wav");
+	SoundPlayer sfx_beep = new SoundPlayer("snd/beep.wav");
 	
 	/// <summary>
 	/// Orbit angles in degrees for the four satellites, spaced a quarter turn apart.

@@ -82,8 +82,8 @@ class Map
 
 	private Explosion myexplosion = new Explosion();
 
-	private SoundPlayer sfx_beep = new SoundPlayer("snd\\beep.wav");
-	private SoundPlayer sfx_zap = new SoundPlayer("snd\\zap.wav");
+	private SoundPlayer sfx_beep = new SoundPlayer("snd/beep.wav");
+	private SoundPlayer sfx_zap = new SoundPlayer("snd/zap.wav");
 
 	private string infotext = "";
 		
@@ -1085,7 +1085,7 @@ class Map
 			foreach(string mapfile in files)
 			{
 				
-				string mapname = "maps\\" + mapfile;
+				string mapname = "maps/" + mapfile;
 				if(File.Exists(mapname))
 				{
 					byte[] buf = File.ReadAllBytes(mapname);
@@ -1433,12 +1433,12 @@ class Map
 		Console.WriteLine("Loading Level : {0}",level);
 		string dir = "";
 
-		if(level==Location.SPACE) dir = "gfx\\station\\";
-		if(level==Location.FOREST) dir = "gfx\\forest\\";
-		if(level==Location.LAKE) dir = "gfx\\lake\\";
-		if(level==Location.ICE) dir = "gfx\\ice\\";
-		if(level==Location.MOUNTAIN) dir = "gfx\\mountain\\";
-		if(level==Location.DESERT) dir = "gfx\\desert\\";
+		if(level==Location.SPACE) dir = "gfx/station/";
+		if(level==Location.FOREST) dir = "gfx/forest/";
+		if(level==Location.LAKE) dir = "gfx/lake/";
+		if(level==Location.ICE) dir = "gfx/ice/";
+		if(level==Location.MOUNTAIN) dir = "gfx/mountain/";
+		if(level==Location.DESERT) dir = "gfx/desert/";
 		
 		Console.WriteLine("Map Sprite Path : {0}",dir);
 		
@@ -1454,61 +1454,61 @@ class Map
 
 			if(level==Location.SPACE)
 			{
-				block[3] = new Bitmap("gfx\\common\\fire.gif");
-				block[8] = new Bitmap("gfx\\collect\\satellite.gif");
-				block[9] = new Bitmap("gfx\\collect\\cog.gif");
-				block[10] = new Bitmap("gfx\\collect\\armour.gif");
+				block[3] = new Bitmap("gfx/common/fire.gif");
+				block[8] = new Bitmap("gfx/collect/satellite.gif");
+				block[9] = new Bitmap("gfx/collect/cog.gif");
+				block[10] = new Bitmap("gfx/collect/armour.gif");
 				block[11] = new Bitmap(dir + "tv.gif");
-				block[12] = new Bitmap("gfx\\collect\\keycard.gif");
+				block[12] = new Bitmap("gfx/collect/keycard.gif");
 				block[13] = new Bitmap(dir + "console-info.gif");
 			}
 			if(level==Location.FOREST)
 			{
-				block[3] = new Bitmap("gfx\\common\\barrier.gif");
+				block[3] = new Bitmap("gfx/common/barrier.gif");
 				block[6] = new Bitmap(dir + "console.gif");
-				block[7] = new Bitmap("gfx\\common\\fire.gif");
-				block[8] = new Bitmap("gfx\\collect\\diamond.gif");
-				block[9] = new Bitmap("gfx\\collect\\scientist.gif");
-				block[10] = new Bitmap("gfx\\collect\\rockets.gif");
+				block[7] = new Bitmap("gfx/common/fire.gif");
+				block[8] = new Bitmap("gfx/collect/diamond.gif");
+				block[9] = new Bitmap("gfx/collect/scientist.gif");
+				block[10] = new Bitmap("gfx/collect/rockets.gif");
 				block[11] = new Bitmap(dir + "ship.gif");
-				block[12] = new Bitmap("gfx\\collect\\satellite.gif");
-				block[14] = new Bitmap("gfx\\collect\\heart.gif");
+				block[12] = new Bitmap("gfx/collect/satellite.gif");
+				block[14] = new Bitmap("gfx/collect/heart.gif");
 			}
 			if(level==Location.LAKE)
 			{
-				block[3] = new Bitmap("gfx\\common\\barrier.gif");
-				block[7] = new Bitmap("gfx\\common\\fire.gif");
-				block[8] = new Bitmap("gfx\\collect\\diamond.gif");
-				block[9] = new Bitmap("gfx\\collect\\scientist.gif");
-				block[10] = new Bitmap("gfx\\collect\\freeze.gif");
-				block[12] = new Bitmap("gfx\\collect\\satellite.gif");
-				block[14] = new Bitmap("gfx\\collect\\heart.gif");
+				block[3] = new Bitmap("gfx/common/barrier.gif");
+				block[7] = new Bitmap("gfx/common/fire.gif");
+				block[8] = new Bitmap("gfx/collect/diamond.gif");
+				block[9] = new Bitmap("gfx/collect/scientist.gif");
+				block[10] = new Bitmap("gfx/collect/freeze.gif");
+				block[12] = new Bitmap("gfx/collect/satellite.gif");
+				block[14] = new Bitmap("gfx/collect/heart.gif");
 			}
 			if(level==Location.MOUNTAIN)
 			{
-				block[3] = new Bitmap("gfx\\common\\barrier.gif");
-				block[8] = new Bitmap("gfx\\collect\\diamond.gif");
-				block[9] = new Bitmap("gfx\\collect\\scientist.gif");
-				block[10] = new Bitmap("gfx\\collect\\heat.gif");
-				block[12] = new Bitmap("gfx\\collect\\satellite.gif");
-				block[14] = new Bitmap("gfx\\collect\\heart.gif");
+				block[3] = new Bitmap("gfx/common/barrier.gif");
+				block[8] = new Bitmap("gfx/collect/diamond.gif");
+				block[9] = new Bitmap("gfx/collect/scientist.gif");
+				block[10] = new Bitmap("gfx/collect/heat.gif");
+				block[12] = new Bitmap("gfx/collect/satellite.gif");
+				block[14] = new Bitmap("gfx/collect/heart.gif");
 			}
 			if(level==Location.ICE)
 			{
-				block[3] = new Bitmap("gfx\\common\\barrier.gif");
-				block[8] = new Bitmap("gfx\\collect\\diamond.gif");
-				block[9] = new Bitmap("gfx\\collect\\scientist.gif");
-				block[10] = new Bitmap("gfx\\collect\\freeze.gif");
-				block[12] = new Bitmap("gfx\\collect\\satellite.gif");
-				block[14] = new Bitmap("gfx\\collect\\heart.gif");
+				block[3] = new Bitmap("gfx/common/barrier.gif");
+				block[8] = new Bitmap("gfx/collect/diamond.gif");
+				block[9] = new Bitmap("gfx/collect/scientist.gif");
+				block[10] = new Bitmap("gfx/collect/freeze.gif");
+				block[12] = new Bitmap("gfx/collect/satellite.gif");
+				block[14] = new Bitmap("gfx/collect/heart.gif");
 			}
 			if(level==Location.DESERT)
 			{
-				block[3] = new Bitmap("gfx\\common\\barrier.gif");
-				block[8] = new Bitmap("gfx\\collect\\diamond.gif");
-				block[9] = new Bitmap("gfx\\collect\\scientist.gif");
-				block[12] = new Bitmap("gfx\\collect\\satellite.gif");
-				block[14] = new Bitmap("gfx\\collect\\heart.gif");
+				block[3] = new Bitmap("gfx/common/barrier.gif");
+				block[8] = new Bitmap("gfx/collect/diamond.gif");
+				block[9] = new Bitmap("gfx/collect/scientist.gif");
+				block[12] = new Bitmap("gfx/collect/satellite.gif");
+				block[14] = new Bitmap("gfx/collect/heart.gif");
 			}
 	
 			// Switching graphics also restores the world's tiles and rebuilds collision, so

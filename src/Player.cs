@@ -35,12 +35,12 @@ class Player
 	    { 
 	    	// Sprite index = direction base (0,2,4,6) + animation frame (0 or 1) + 10 with armour.
 	    	// Empty entries keep the slots aligned, and the last slot holds the HUD diamond.
-	    	string[] gif_path = { "gfx\\player\\up.gif", "gfx\\player\\up_1.gif", "gfx\\player\\right.gif", "gfx\\player\\right_1.gif", 
-	    						"gfx\\player\\down.gif", "gfx\\player\\down_1.gif", "gfx\\player\\left.gif", "gfx\\player\\left_1.gif",
+	    	string[] gif_path = { "gfx/player/up.gif", "gfx/player/up_1.gif", "gfx/player/right.gif", "gfx/player/right_1.gif", 
+	    						"gfx/player/down.gif", "gfx/player/down_1.gif", "gfx/player/left.gif", "gfx/player/left_1.gif",
 	    						"", "", 
-	    						"gfx\\player\\arm_up.gif", "gfx\\player\\arm_up_1.gif", "gfx\\player\\arm_right.gif", "gfx\\player\\arm_right_1.gif", 
-	    						"gfx\\player\\arm_down.gif", "gfx\\player\\arm_down_1.gif", "gfx\\player\\arm_left.gif", "gfx\\player\\arm_left_1.gif",
-	    						"gfx\\collect\\hud_diamond.gif"};
+	    						"gfx/player/arm_up.gif", "gfx/player/arm_up_1.gif", "gfx/player/arm_right.gif", "gfx/player/arm_right_1.gif", 
+	    						"gfx/player/arm_down.gif", "gfx/player/arm_down_1.gif", "gfx/player/arm_left.gif", "gfx/player/arm_left_1.gif",
+	    						"gfx/collect/hud_diamond.gif"};
 	        try 
 	        {
     			int count = 0;

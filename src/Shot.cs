@@ -17,7 +17,7 @@ class Shot
 	    // load graphics once, that they are shared by units
 	    if (gfxloaded == false)
 	    { 
-	    	string[] gif_path = { "gfx\\player\\shot.gif", "gfx\\player\\rocket.gif", "gfx\\player\\freeze.gif", "gfx\\player\\heat.gif", "gfx\\player\\omni.gif" };
+	    	string[] gif_path = { "gfx/player/shot.gif", "gfx/player/rocket.gif", "gfx/player/freeze.gif", "gfx/player/heat.gif", "gfx/player/omni.gif" };
 	        try 
 	        {
     			int count = 0;

@@ -23,7 +23,7 @@ class Snow
 	    { 
 	        try 
 	        {
-           		flake = new System.Drawing.Bitmap("gfx\\common\\flake.gif");
+           		flake = new System.Drawing.Bitmap("gfx/common/flake.gif");
 	        }
 	        catch (System.Exception e)
 	        {

@@ -42,23 +42,23 @@ class Tank
 	    	// Sprite layout: 0-3 portal frames, 4-7 stunned, 8-11 tank, 12-15 crab, 16 turret.
 	    	// Directional sprites are indexed by spr (0 up, 1 right, 2 down, 3 left).
 	    	string[] gif_path = { 
-	    						"gfx\\common\\portal_0.gif", 
-	    						"gfx\\common\\portal_1.gif",  
-	    						"gfx\\common\\portal_2.gif", 
-	    						"gfx\\common\\portal_3.gif", 
-	    						"gfx\\common\\stun-tank1.gif", 
-	    						"gfx\\common\\stun-tank2.gif", 
-	    						"gfx\\common\\stun-tank3.gif",
-	    						"gfx\\common\\stun-tank4.gif", 
-	    						"gfx\\common\\tank1.gif", 
-	    						"gfx\\common\\tank2.gif", 
-	    						"gfx\\common\\tank3.gif",
-	    						"gfx\\common\\tank4.gif", 
-	    						"gfx\\common\\crab1.gif", 
-	    						"gfx\\common\\crab2.gif", 
-	    						"gfx\\common\\crab3.gif",
-	    						"gfx\\common\\crab4.gif", 
-	    						"gfx\\common\\turret.gif"
+	    						"gfx/common/portal_0.gif", 
+	    						"gfx/common/portal_1.gif",  
+	    						"gfx/common/portal_2.gif", 
+	    						"gfx/common/portal_3.gif", 
+	    						"gfx/common/stun-tank1.gif", 
+	    						"gfx/common/stun-tank2.gif", 
+	    						"gfx/common/stun-tank3.gif",
+	    						"gfx/common/stun-tank4.gif", 
+	    						"gfx/common/tank1.gif", 
+	    						"gfx/common/tank2.gif", 
+	    						"gfx/common/tank3.gif",
+	    						"gfx/common/tank4.gif", 
+	    						"gfx/common/crab1.gif", 
+	    						"gfx/common/crab2.gif", 
+	    						"gfx/common/crab3.gif",
+	    						"gfx/common/crab4.gif", 
+	    						"gfx/common/turret.gif"
 	    						};
 	        	
 	        try 

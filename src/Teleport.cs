@@ -23,7 +23,7 @@ class Teleport
 	    // load graphics once, that they are shared by units
 	    if (gfxloaded == false)
 	    { 
-	    	string[] gif_path = { "gfx\\common\\teleport.gif" };
+	    	string[] gif_path = { "gfx/common/teleport.gif" };
 	        try 
 	        {
     			int count = 0;
@@ -33,7 +33,7 @@ class Teleport
             		sprite[count] = new System.Drawing.Bitmap(file);
         			count++;
         		}
-        		sfx_teleport = new System.Media.SoundPlayer(@"snd\teleport.wav");
+        		sfx_teleport = new System.Media.SoundPlayer(@"snd/teleport.wav");
 	        }
 	        catch (System.Exception e)
 	        {
