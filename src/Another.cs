@@ -45,6 +45,7 @@ public class Another: Form
 		setgamestate(State.WELCOME);
 		
 		aTimer.Elapsed += new ElapsedEventHandler(OnTimedEvent);
+		aTimer.SynchronizingObject = this;
         aTimer.Interval = 15;
         aTimer.Enabled = true;
 	}
@@ -177,8 +178,8 @@ public class Another: Form
 	
 	private void OnTimedEvent(Object source, ElapsedEventArgs e)
 	{
-		// Runs on a thread-pool thread every 15 ms; it only sets the step and requests a repaint,
-		// and the paint handler does the actual move on the UI thread.
+		// Runs on the form's thread every 15 ms; it only sets the step and requests a repaint,
+		// and the paint handler does the actual move.
 		if(!mymap.myplayer.hide)
 		{
 			if(left) xd = -1;
@@ -186,8 +187,8 @@ public class Another: Form
 			if(up) yd = -1;
 			if(down) yd = 1;
 		}
-		// Invalidate is the only call made on the form from this thread; all drawing and map
-		// updates happen in f1_paint.
+		// Invalidate is the only call made on the form here; all drawing and map updates happen
+		// in f1_paint.
 		this.Invalidate();
     }
 	
