@@ -368,12 +368,12 @@ public class Another: Form
 										}
 										break;
 								}
-								// Only switch to the panel when some branch set a message;
-								// moreinfo stays 0 when the faced tile has none.
-								if(mymap.moreinfo > 0)
-								{
-									gamestate = State.INFORMATION;
-								}
+							}
+							// Only switch to the panel when some branch set a message;
+							// moreinfo stays 0 when the faced tile has none.
+							if(mymap.moreinfo > 0)
+							{
+								gamestate = State.INFORMATION;
 							}
 						}
 						if(mymap.level == Map.Location.LAKE)
@@ -396,7 +396,7 @@ public class Another: Form
 						}
 						if(mymap.level == Map.Location.DESERT)
 						{
-							if(mymap.facing == 3) mymap.moreinfo = 2;
+							if(mymap.facing == 3) mymap.moreinfo = 1;
 							if(mymap.moreinfo > 0)
 							{
 								gamestate = State.INFORMATION;

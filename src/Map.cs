@@ -828,7 +828,7 @@ class Map
 						if(myplayer.weapon[myplayer.current_weapon]==0)
 						{
 							// -1 marks rockets as used up; the forest restock in map_restore
-							// checks for 0 instead.
+							// checks for it.
 							myplayer.weapon[myplayer.current_weapon]=-1;
 							myplayer.current_weapon=0;
 							if(level==Location.FOREST)
@@ -1345,9 +1345,9 @@ class Map
 				}				
 			}
 			
-			// Restocks a rocket pickup only when the player has 0 rockets and barriers still
-			// stand.
-			if(myplayer.weapon[1]==0 && count_sprite(4)>0 && count_sprite(10)==0)
+			// Restocks a rocket pickup only when the player's rockets are used up (-1) and
+			// barriers still stand.
+			if(myplayer.weapon[1]==-1 && count_sprite(4)>0 && count_sprite(10)==0)
 			{
 				int replx,reply,replxy;
 				do
