@@ -60,12 +60,13 @@ class Game : Another
 		tick();
 	}
 
-	/// <summary>Starts a game (Z on the title screen) and lets the beam land.</summary>
+	/// <summary>Starts a game (Z on the title screen), lets the beam land and sends the enemies away.</summary>
 	public static Game started()
 	{
 		Game g = new Game();
 		g.key('z');
 		g.tick(70);
+		g.calm();
 		return g;
 	}
 

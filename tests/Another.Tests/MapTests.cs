@@ -8,7 +8,6 @@ public class MapTests
 	public void arrows_move_tile_by_tile_scroll_and_stop_at_walls()
 	{
 		Game g = Game.started();
-		g.calm();
 		g.walk("left", 6);
 		Assert.Equal(1, g.px);
 		g.walk("down", 16);

@@ -48,7 +48,6 @@ public class TitleTests
 		Assert.True(g.player.hide);
 		g.tick(70);
 		Assert.False(g.player.hide);
-		g.calm();
 		g.walk("right");
 		Assert.Equal(7, g.px);
 		Assert.Equal(6, g.py);
