@@ -93,6 +93,15 @@ class Game : Another
 		tick();
 	}
 
+	/// <summary>Presses Space, which must show information panel info, and Space again to close it.</summary>
+	public void panel(int info)
+	{
+		key(' ');
+		Assert.Equal(State.INFORMATION, state);
+		Assert.Equal(info, map.moreinfo);
+		key(' ');
+	}
+
 	public void calm()
 	{
 		foreach(Tank t in (Tank[])field(map, "mytank")) t.active = false;

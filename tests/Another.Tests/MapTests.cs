@@ -79,23 +79,16 @@ public class MapTests
 		g.walk("down");
 		Assert.Equal(1, g.player.diamonds);
 		Assert.Equal(Another.State.GAME, g.state);
+		// a heart waits while health is full
+		g.player.health = 10;
+		g.place(22, 11, 4);
+		g.walk("down");
+		Assert.Equal(14, g.tile(22, 12));
 		g.player.health = 9;
 		g.place(22, 11, 4);
 		g.walk("down");
 		Assert.Equal(10, g.player.health);
 		Assert.Equal(2, g.tile(22, 12));
-	}
-
-	[Fact]
-	public void a_heart_stays_while_health_is_full()
-	{
-		Game g = Game.started();
-		g.enter(Map.Location.FOREST, 2, 2);
-		g.player.health = 10;
-		g.place(22, 11, 4);
-		g.walk("down");
-		Assert.Equal(10, g.player.health);
-		Assert.Equal(14, g.tile(22, 12));
 	}
 
 	[Theory]
@@ -111,10 +104,7 @@ public class MapTests
 		Game g = Game.started();
 		g.enter((Map.Location)level, wx, wy);
 		g.place(x, y, spr);
-		g.key(' ');
-		Assert.Equal(Another.State.INFORMATION, g.state);
-		Assert.Equal(info, g.map.moreinfo);
-		g.key(' ');
+		g.panel(info);
 		Assert.Equal(Another.State.GAME, g.state);
 	}
 

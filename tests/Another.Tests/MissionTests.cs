@@ -2,28 +2,20 @@ using Xunit;
 
 public class MissionTests
 {
-	static void space(Game g, int info)
-	{
-		g.key(' ');
-		Assert.Equal(Another.State.INFORMATION, g.state);
-		Assert.Equal(info, g.map.moreinfo);
-		g.key(' ');
-	}
-
 	[Fact]
 	public void the_ship_leads_the_mission_to_its_ending()
 	{
 		Game g = Game.started();
 		g.enter(Map.Location.FOREST, 2, 2);
 		g.place(15, 9, 0);
-		space(g, 2);
+		g.panel(2);
 		Assert.Equal(1, Map.mission);
-		space(g, 2);
+		g.panel(2);
 		g.player.diamonds = 10;
-		space(g, 4);
+		g.panel(4);
 		Assert.Equal(2, Map.mission);
 		Assert.Equal(0, Map.ship_src.Y);
-		space(g, 4);
+		g.panel(4);
 
 		g.place(27, 25, 4);
 		g.walk("down");
@@ -31,10 +23,10 @@ public class MissionTests
 		g.key(' ');
 		for(int i = 0; i < 3; i++) g.map.myinventory.add("Scientist");
 		g.place(15, 9, 0);
-		space(g, 5);
+		g.panel(5);
 		Assert.Equal(3, Map.mission);
 		Assert.Equal(4, g.player.current_weapon);
-		space(g, 6);
+		g.panel(6);
 
 		for(int i = 0; i < 3; i++) g.map.myinventory.add("Satellite");
 		g.enter(Map.Location.LAKE, 3, 2);

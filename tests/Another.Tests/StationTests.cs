@@ -7,24 +7,16 @@ public class StationTests
 	{
 		Game g = Game.started();
 		g.place(10, 8, 0);
-		g.key(' ');
-		Assert.Equal(Another.State.INFORMATION, g.state);
-		Assert.Equal(1, g.map.moreinfo);
-		g.key(' ');
+		g.panel(1);
 		g.place(8, 2, 0);
 		g.key(' ');
 		Assert.Equal(Another.State.GAME, g.state);
 		g.place(29, 24, 2);
-		g.key(' ');
-		Assert.Equal(4, g.map.moreinfo);
-		g.key(' ');
+		g.panel(4);
 
 		g.map.myinventory.add("Keycard");
 		g.place(8, 2, 0);
-		g.key(' ');
-		Assert.Equal(Another.State.INFORMATION, g.state);
-		Assert.Equal(2, g.map.moreinfo);
-		g.key(' ');
+		g.panel(2);
 		g.place(10, 8, 0);
 		g.key(' ');
 		Assert.Equal(Another.State.GAME, g.state);
