@@ -83,7 +83,7 @@ class Tank
     public void set(int sx, int sy, enemy se)
     {
         active = true;
-        ox=0; oy=0;
+        ox=0; oy=0; fc=0;
         x = sx;
         y = sy;
         spr=0;
@@ -149,8 +149,8 @@ class Tank
     {
     	if (active == false)
     		return;
-        // A turret stays in place once its portal animation has finished.
-        if (movedir != direction.PORTAL && type == enemy.TURRET)
+        // A turret stays in place once its portal animation has finished; a stun still counts down.
+        if (movedir != direction.PORTAL && movedir != direction.STUN && type == enemy.TURRET)
             return;
         if (movedir == direction.NONE) 
 	    {
@@ -231,7 +231,7 @@ class Tank
 	                if (frame==4) 
 	                { 
 	                	frame=0; delay--; 
-		                if (delay==0) 
+		                if (delay<=0) 
 		                { 
 		                	movedir=direction.NONE; 
 	                	} 

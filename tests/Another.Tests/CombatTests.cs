@@ -78,6 +78,24 @@ public class CombatTests
 		g.key('z');
 		g.tick(20);
 		Assert.False(t.active);
+
+		// the stun wears off, for a tank still in its portal and for a turret; and the portal
+		// ends for a tank set again in the slot of one destroyed while stunned
+		g.player.has_armour = false;
+		g.player.health = 100;
+		Tank turret = tanks(g)[1], fresh = tanks(g)[2];
+		turret.set(6, 8, Tank.enemy.TURRET);
+		g.tick(100);
+		fresh.set(8, 6, Tank.enemy.TANK);
+		g.key('z');
+		g.player.spr = 4;
+		g.key('z');
+		t.set(3, 6, Tank.enemy.TANK);
+		g.tick(340);
+		Assert.Equal(Tank.direction.NONE, turret.movedir);
+		Assert.NotEqual(Tank.direction.STUN, fresh.movedir);
+		Assert.NotEqual(Tank.direction.PORTAL, fresh.movedir);
+		Assert.NotEqual(Tank.direction.PORTAL, t.movedir);
 	}
 
 	[Fact]
