@@ -18,10 +18,9 @@ class World
     
     public void move(int xd,int yd)
     {
-        // Coordinates are clamped only at zero. Moving past column 3 or row 3 reads outside the
-        // grid, or wraps into the next row.
-        if (wx+xd >= 0) wx+=xd;
-        if (wy+yd >= 0) wy+=yd;
+        // Coordinates are clamped to the grid's 0-3, so a move off its edge keeps the region.
+        if (wx+xd >= 0 && wx+xd <= 3) wx+=xd;
+        if (wy+yd >= 0 && wy+yd <= 3) wy+=yd;
         System.Console.WriteLine("Move to {0} x {1}",wx,wy);
 		set(wx,wy);
     }

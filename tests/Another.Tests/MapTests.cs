@@ -39,6 +39,15 @@ public class MapTests
 		Assert.Equal(Map.Location.ICE, g.map.level);
 		Assert.Equal(31, g.px);
 		Assert.Equal(16, g.py);
+		// the grid ends at column 3 and row 3: a move past it keeps the region
+		World w = g.map.myworld;
+		w.set(3, 1);
+		w.move(1, 0);
+		w.move(1, 0);
+		Assert.Equal(Map.Location.DESERT, w.location);
+		w.set(2, 3);
+		w.move(0, 1);
+		Assert.Equal(Map.Location.DESERT, w.location);
 	}
 
 	[Fact]
