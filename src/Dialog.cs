@@ -339,7 +339,7 @@ class Dialog
 	{
 		int ypos = 170;
 		
-		g.FillRectangle(new SolidBrush(bg), 0, ypos, 640, 140);
+		using(SolidBrush b = new SolidBrush(bg)) g.FillRectangle(b, 0, ypos, 640, 140);
 		
 		Size s;
 		Point p = new Point();

@@ -398,7 +398,7 @@ class Intro
 	public void crash_part2(Graphics g)
 	{
 		// clear bg
-		g.FillRectangle(new SolidBrush(sky), 0, 0, 640, 480);
+		using(SolidBrush b = new SolidBrush(sky)) g.FillRectangle(b, 0, 0, 640, 480);
 		
 		// wreckage
 		g.DrawImage(sprite[2], 150, ship_dst.Y);
@@ -601,7 +601,7 @@ class Intro
 			// The 16px offset centres the satellite sprite, which is assumed to be 32x32, on its
 			// orbit point.
 			g.DrawImage(sprite[2], (int) mx-16, (int) my-16);
-			g.DrawEllipse(new Pen(Color.Lime), (int)mx-(ring/2), (int)my-(ring/2), ring, ring);
+			g.DrawEllipse(limePen, (int)mx-(ring/2), (int)my-(ring/2), ring, ring);
 			
 			// increment angle
 			if (alt == 1)

@@ -1066,7 +1066,7 @@ class Map
 			using(Font font = new Font("Arial",14f))
 			{
 				Color c = Color.FromArgb(128,0,0,0);
-				g.FillRectangle(new SolidBrush(c),0,sheight-24,swidth,24);
+				using(SolidBrush b = new SolidBrush(c)) g.FillRectangle(b,0,sheight-24,swidth,24);
 				TextRenderer.DrawText(g,infotext,font,new Point(8,sheight-22),Color.Yellow);
 			}
 		}					
@@ -1444,6 +1444,8 @@ class Map
 		
 		try
 		{
+			// The region left behind releases its images before the new ones load.
+			for(int c=0;c<block.Length;c++) { if(block[c]!=null) block[c].Dispose(); block[c]=null; }
 			block[0] = new Bitmap(dir + "space.gif");
 			block[1] = new Bitmap(dir + "wall.gif");
 			block[2] = new Bitmap(dir + "floor.gif");

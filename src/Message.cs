@@ -38,7 +38,7 @@ class Message {
 		if (tmr > 0)
 		{
 			// The backdrop is half transparent (alpha 128), so the map stays visible underneath.
-			g.FillRectangle(new System.Drawing.SolidBrush(bg), 0, 0, 640, 32); 
+			using(System.Drawing.SolidBrush b = new System.Drawing.SolidBrush(bg)) g.FillRectangle(b, 0, 0, 640, 32); 
 			System.Windows.Forms.TextRenderer.DrawText(g, message, smlFont, pnt, txtcol);
 		}
 	} 

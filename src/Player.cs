@@ -272,23 +272,23 @@ class Player
 	    if (val > max)
 	    	max = val;
 	    int val_pix = val*160/max;
-		g.FillRectangle(new System.Drawing.SolidBrush(bg), x, y, 160, 16); 
+		using(System.Drawing.SolidBrush b = new System.Drawing.SolidBrush(bg)) g.FillRectangle(b, x, y, 160, 16); 
 		if (txt == "Health")
 		{
-			g.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.Pink), x, y, val_pix, 16); 
+			using(System.Drawing.SolidBrush b = new System.Drawing.SolidBrush(System.Drawing.Color.Pink)) g.FillRectangle(b, x, y, val_pix, 16); 
 			System.Windows.Forms.TextRenderer.DrawText(g, txt, smlFont, new System.Drawing.Point(x,y), System.Drawing.Color.Blue);
 		}
 		else if (txt == "Diamonds")
 		{
-			g.FillRectangle(new System.Drawing.SolidBrush(tyellow), x, y, val_pix, 16); 
+			using(System.Drawing.SolidBrush b = new System.Drawing.SolidBrush(tyellow)) g.FillRectangle(b, x, y, val_pix, 16); 
 			System.Windows.Forms.TextRenderer.DrawText(g, txt, smlFont, new System.Drawing.Point(x,y), System.Drawing.Color.Blue);
 		}
 		else
 		{
-			g.FillRectangle(new System.Drawing.SolidBrush(tlime), x, y, val_pix, 16); 
+			using(System.Drawing.SolidBrush b = new System.Drawing.SolidBrush(tlime)) g.FillRectangle(b, x, y, val_pix, 16); 
 			System.Windows.Forms.TextRenderer.DrawText(g, txt, smlFont, new System.Drawing.Point(x,y), System.Drawing.Color.White);
 		}
-		g.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Green), new System.Drawing.Rectangle(x, y, 160, 16));
+		using(System.Drawing.Pen p = new System.Drawing.Pen(System.Drawing.Color.Green)) g.DrawRectangle(p, new System.Drawing.Rectangle(x, y, 160, 16));
 	}	
     public void draw(System.Drawing.Graphics g) 
 	{ 
