@@ -29,8 +29,7 @@ public class Another: Form
 	
 	public Another()
 	{
-		string sdl = Another.version;
-		this.Text = "Another Adventure " + sdl;
+		this.Text = title + " " + version;
 		ClientSize = new Size(640,480);
 		this.Paint += new PaintEventHandler(f1_paint);
 		DoubleBuffered = true;

@@ -73,8 +73,7 @@ class Explosion
 				
 				sfx_explosion.Play();
 				
-				// Ends the loop after filling one slot, the same as break.
-				q = explo.Length;
+				break;
 			}
 		}
 	}

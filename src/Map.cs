@@ -200,7 +200,7 @@ class Map
 				load_gfx();
 
 				// x of -1 plus the step right lands the player on column 0 of the new world.
-				myplayer.x = 0-1;
+				myplayer.x = -1;
 				myplayer.mapx = 0;
 				myplayer.update(1,0);
 			
@@ -904,8 +904,7 @@ class Map
 						// one.
 						if(tile>=8 && tile<=14)
 						{
-							int bg = 2;
-							g.DrawImage(block[bg],dest);
+							g.DrawImage(block[2],dest);
 							if(tile==8) tile=1;
 							if(tile==14) tile=1;
 						}

@@ -79,7 +79,7 @@ class Shot
         }
         
         // The shot's range is 80 updates, which is 320 pixels.
-        if (dist >= 2*5*8)
+        if (dist >= 80)
             active = false;
         return -1;
     }

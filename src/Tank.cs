@@ -167,7 +167,7 @@ class Tank
 	        	    if (y-1 >= 0) 
 	        	    {
 	        	        i = 32*(y-1)+x;
-	        	        if (i >= 0 && i < map.Length && map[32*(y-1)+x] == 0)
+	        	        if (i >= 0 && i < map.Length && map[i] == 0)
 		        	    {
 		            		movedir=direction.UP;    ydir=-1;
 		        	    }
@@ -177,7 +177,7 @@ class Tank
 				    if (x+1 <= 31)
 				    {
 	        	        i = 32*y+x+1;
-	        	        if (i >= 0 && i < map.Length && map[32*y+x+1] == 0)
+	        	        if (i >= 0 && i < map.Length && map[i] == 0)
 		        	    {
 				    		movedir=direction.RIGHT; xdir=1;
 					    }
@@ -187,7 +187,7 @@ class Tank
 				    if (y+1 <= 31)
 				    {
 	        	        i = 32*(y+1)+x;
-	        	        if (i >= 0 && i < map.Length && map[32*(y+1)+x] == 0)
+	        	        if (i >= 0 && i < map.Length && map[i] == 0)
 		        	    {
 				    		movedir=direction.DOWN;  ydir=1;
 					    }
@@ -197,7 +197,7 @@ class Tank
 				    if (x-1 >= 0)
 				    {
 	        	        i = 32*y+x-1;
-	        	        if (i >= 0 && i < map.Length && map[32*y+x-1] == 0)
+	        	        if (i >= 0 && i < map.Length && map[i] == 0)
 		        	    {
 				    		movedir=direction.LEFT;  xdir=-1;
 					    }
