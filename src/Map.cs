@@ -114,7 +114,7 @@ class Map
 	
 	public void update(int xdir,int ydir)
 	{
-		int old=-1;
+		int hit_pos=-1;
 		
 		infotext = null;
 
@@ -526,8 +526,8 @@ class Map
 		{
 			// Shot.update returns the map index of the solid tile it hit, or a negative value
 			// while still in flight.
-			old = myshot[node].update(ref solid);
-			if(old>=0)
+			hit_pos = myshot[node].update(ref solid);
+			if(hit_pos>=0)
 			{
 				bool movefloor = false;
 				
@@ -537,46 +537,46 @@ class Map
 				case Location.FOREST:
 					if(weapon==1 || weapon==4)
 					{
-						if(mymap[old]==4) movefloor=true;
+						if(mymap[hit_pos]==4) movefloor=true;
 					}
-					if(weapon==4 && mymap[old]==3)
+					if(weapon==4 && mymap[hit_pos]==3)
 					{
 						movefloor=true;
 					}
 					if(movefloor)
 					{
-						mymap[old]=2;
+						mymap[hit_pos]=2;
 						create_solid_map();
 					}
 					break;
 				case Location.ICE:
 					if(weapon==3 || weapon==4)
 					{
-						if(mymap[old]==1)movefloor=true;
+						if(mymap[hit_pos]==1)movefloor=true;
 					}
-					if(weapon==4 && mymap[old]==3)
+					if(weapon==4 && mymap[hit_pos]==3)
 					{
 						movefloor=true;
 					}
 					if(movefloor)
 					{
-						mymap[old]=2;
+						mymap[hit_pos]=2;
 						create_solid_map();
 					}
 					break;
 				case Location.LAKE:
 					if(weapon==2 || weapon==4)
 					{
-						if(mymap[old]==4)
+						if(mymap[hit_pos]==4)
 						{
 							// In the lake, destroyed tile 4 becomes tile 0 rather than floor.
-							mymap[old]=0;
+							mymap[hit_pos]=0;
 							movefloor=true;
 						}
 					}
-					if(weapon==4 && mymap[old]==3)
+					if(weapon==4 && mymap[hit_pos]==3)
 					{
-						mymap[old]=2;
+						mymap[hit_pos]=2;
 						movefloor=true;
 					}
 					if(movefloor)
@@ -587,26 +587,26 @@ class Map
 				case Location.MOUNTAIN:
 					if(weapon==2 || weapon==4)
 					{
-						if(mymap[old]==4) movefloor=true;
+						if(mymap[hit_pos]==4) movefloor=true;
 					}
-					if(weapon==4 && mymap[old]==3)
+					if(weapon==4 && mymap[hit_pos]==3)
 					{
 						movefloor=true;
 					}
 					if(movefloor)
 					{
-						mymap[old]=2;
+						mymap[hit_pos]=2;
 						create_solid_map();
 					}
 					break;
 				case Location.DESERT:
-					if(weapon==4 && mymap[old]==3)
+					if(weapon==4 && mymap[hit_pos]==3)
 					{
 						movefloor=true;
 					}
 					if(movefloor)
 					{
-						mymap[old]=2;
+						mymap[hit_pos]=2;
 						create_solid_map();
 					}
 					break;
