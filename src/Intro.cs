@@ -13,7 +13,7 @@ class Intro
 	// tracks the 'frame' we're on
 	int frame;
 
-	// you will find it easier to use this instead of units = GraphicsUnit.Pixel in all the functions that require it
+	// you will find it easier to use this instead of GraphicsUnit.Pixel in all the functions that require it
 	const GraphicsUnit units = GraphicsUnit.Pixel;
 	
 	// font used by every call to DrawText()

@@ -923,7 +923,7 @@ class Map
 							{
 								// Animated tile 4 is drawn from mov_src, whose X steps every 16
 								// frames to scroll the texture.
-								g.DrawImage(block[tile],dest.X,dest.Y,mov_src,GraphicsUnit.Pixel);
+								g.DrawImage(block[tile],dest.X,dest.Y,mov_src,units);
 								tile = 1;
 							}
 						}			
@@ -1033,7 +1033,7 @@ class Map
 							if(level==Location.FOREST)
 							{
 								bigdest.Width = 128;
-								g.DrawImage(block[tile],bigdest,ship_src,GraphicsUnit.Pixel);
+								g.DrawImage(block[tile],bigdest,ship_src,units);
 							}
 						}		
 					}

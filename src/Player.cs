@@ -309,11 +309,11 @@ class Player
 				{
 					invincible--;
 					ic = 0;
-					g.DrawImage(sprite[spr+frame+arm], dest, src, System.Drawing.GraphicsUnit.Pixel);
+					g.DrawImage(sprite[spr+frame+arm], dest, src, units);
 				}
 			}
 			else
-				g.DrawImage(sprite[spr+frame+arm], dest, src, System.Drawing.GraphicsUnit.Pixel);
+				g.DrawImage(sprite[spr+frame+arm], dest, src, units);
 		}
 		int sel = 0;
 	    System.Drawing.Point p = new System.Drawing.Point(16, 460); 

@@ -347,15 +347,15 @@ class Tank
         { 
         default : break; 
         // The portal and stun sprites take priority over the enemy's normal look.
-        case direction.PORTAL : g.DrawImage(sprite[frame], dest, src, System.Drawing.GraphicsUnit.Pixel); return; 
-        case direction.STUN   : g.DrawImage(sprite[4+spr], dest, src, System.Drawing.GraphicsUnit.Pixel); return; 
+        case direction.PORTAL : g.DrawImage(sprite[frame], dest, src, units); return; 
+        case direction.STUN   : g.DrawImage(sprite[4+spr], dest, src, units); return; 
         } 
         switch(type)
         { 
         default : break; 
-        case enemy.TANK   : g.DrawImage(sprite[8+spr],  dest, src, System.Drawing.GraphicsUnit.Pixel); break; 
-        case enemy.CRAB   : g.DrawImage(sprite[12+spr], dest, src, System.Drawing.GraphicsUnit.Pixel); break; 
-        case enemy.TURRET : g.DrawImage(sprite[16],     dest, src, System.Drawing.GraphicsUnit.Pixel); break; 
+        case enemy.TANK   : g.DrawImage(sprite[8+spr],  dest, src, units); break; 
+        case enemy.CRAB   : g.DrawImage(sprite[12+spr], dest, src, units); break; 
+        case enemy.TURRET : g.DrawImage(sprite[16],     dest, src, units); break; 
         } 
     }
 }
