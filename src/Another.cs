@@ -199,10 +199,10 @@ public class Another: Form
 		// Arrow keys are read from the whole keyboard state rather than from e.KeyCode; the first
 		// held key in the order up, down, left, right wins and the rest are cleared, so only one
 		// direction is ever active.
-		if(((keystates[38] & 128) == 128) && !done) { up = true; done = true;} else up = false;
-		if(((keystates[40] & 128) == 128) && !done) { down = true; done = true;} else down = false;
-		if(((keystates[37] & 128) == 128) && !done) { left = true; done = true;} else left = false;
-		if(((keystates[39] & 128) == 128) && !done) { right = true; done = true;} else right = false;
+		if(((keystates[(int)Keys.Up] & 128) == 128) && !done) { up = true; done = true;} else up = false;
+		if(((keystates[(int)Keys.Down] & 128) == 128) && !done) { down = true; done = true;} else down = false;
+		if(((keystates[(int)Keys.Left] & 128) == 128) && !done) { left = true; done = true;} else left = false;
+		if(((keystates[(int)Keys.Right] & 128) == 128) && !done) { right = true; done = true;} else right = false;
 	}
 	
 	void Form1_KeyDown(object sender, KeyEventArgs e)
@@ -212,10 +212,10 @@ public class Another: Form
 		GetKeyboardState(keystates);
 		// Same scan as on key up: recomputing from the full keyboard state keeps the flags correct
 		// when one arrow is released while another is still held.
-		if(((keystates[38] & 128) == 128) && !done) { up = true; done = true;} else up = false;
-		if(((keystates[40] & 128) == 128) && !done) { down = true; done = true;} else down = false;
-		if(((keystates[37] & 128) == 128) && !done) { left = true; done = true;} else left = false;
-		if(((keystates[39] & 128) == 128) && !done) { right = true; done = true;} else right = false;
+		if(((keystates[(int)Keys.Up] & 128) == 128) && !done) { up = true; done = true;} else up = false;
+		if(((keystates[(int)Keys.Down] & 128) == 128) && !done) { down = true; done = true;} else down = false;
+		if(((keystates[(int)Keys.Left] & 128) == 128) && !done) { left = true; done = true;} else left = false;
+		if(((keystates[(int)Keys.Right] & 128) == 128) && !done) { right = true; done = true;} else right = false;
 	}
 	
 	void Form1_KeyPress(object sender, KeyPressEventArgs e)
@@ -251,7 +251,7 @@ public class Another: Form
 					case 'z':
 						setgamestate(State.GAME);
 						break;
-					case (char)27:
+					case (char)Keys.Escape:
 						this.Close();
                         break;
 				}
@@ -413,7 +413,7 @@ public class Another: Form
 					case 'i': // Inventory
 						mymap.myinventory.list();
 						break;
-					case (char)27:
+					case (char)Keys.Escape:
 						// Always true inside the GAME case.
 						if(gamestate == State.GAME)
 						{
