@@ -1516,8 +1516,6 @@ class Map
 			// load_gfx must run after level is set and after the old map is saved.
 			map_restore();
 			create_solid_map();
-					
-			return;
 		}
 		catch(Exception e)
 		{
